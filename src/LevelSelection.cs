@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelSelection : MonoBehaviour {
+	public static LevelSelection instance;
+	public int selectedLevel;
+	
+	void Awake()
+	{
+		instance=this;
+	}
+}
