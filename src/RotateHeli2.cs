@@ -4,10 +4,10 @@ public class RotateHeli2 : MonoBehaviour {
     public float firstDelay = 7.0f, repeatAfterThis = 5.0f;
 	
 /// <summary>
-/// Started in OnEnable, so each re-enable without a prior CancelInvoke adds another repeating flip;
-/// two pending flips make it spin twice per period.
+/// Started in OnEnable, cancelling first so a re-enable never stacks a second repeating flip.
 /// </summary>
 public void OnEnable() {
+        CancelInvoke("rotateHeli");
         InvokeRepeating("rotateHeli", firstDelay, repeatAfterThis);
     }
     void Update()

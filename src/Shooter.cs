@@ -177,15 +177,14 @@ public class Shooter : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(touchPosition);
 			if(Input.GetMouseButtonUp(0))
 			{
-				// Without a touch the position is zero, so on desktop the release point is the
-				// screen origin in world space.
+				// The release point in world space: the touch's, or the mouse's without a touch.
 				endPosition = new Vector2(Camera.main.ScreenToWorldPoint(touchPosition).x,Camera.main.ScreenToWorldPoint(touchPosition).y);
 				shootBomb();
 			}	
 	}
 	
 	public Vector3 GetTouchPosition () {
-		Vector3 touchPosition=Vector3.zero;
+		Vector3 touchPosition=Input.mousePosition;
 		if(Input.touchCount>0){
 			touchPosition= Input.GetTouch(0).position;
 		}
