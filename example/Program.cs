@@ -53,9 +53,8 @@ static string Sounds() => string.Join(" ", typeof(SoundManager).GetFields()
 	.Where(f => (f.GetValue(SoundManager.instance) as AudioSource)?.isPlaying == true).Select(f => f.Name));
 static string PanelState() {
 	var panel = GameManager.instance.levelComplete.transform;
-	var stars = GameObject.Find("CFX4 Secret Place Loop 1") != null ? "shown" : "hidden";
 	return string.Join(", ", Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i).gameObject)
-		.Select(child => $"{child.name} {Shown(child)}")) + $", stars {stars}";
+		.Select(child => $"{child.name} {Shown(child)}")) + $", stars {Shown(GameObject.Find("CFX4 Secret Place Loop 1"))}";
 }
 
 // Builds one level's scene with the names that the scripts look up; the tests build it here too.
