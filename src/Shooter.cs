@@ -83,12 +83,12 @@ public class Shooter : MonoBehaviour {
 		}
 		checkForLevelComplete();
 		transform.GetChild(0).transform.gameObject.SetActive(true);
-		Vector3 enemyPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		enemyPos.z= transform.position.z;
+		Vector3 aimPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		aimPos.z= transform.position.z;
 		// Aiming only follows the pointer inside this screen region; outside it the shooter keeps
 		// its last facing.
-		if(enemyPos.y>=-3.1f && enemyPos.x>=-7.1f)
-			transform.LookAt(enemyPos);
+		if(aimPos.y>=-3.1f && aimPos.x>=-7.1f)
+			transform.LookAt(aimPos);
 		// Only one bomb may be in flight; the check is by the default clone name.
 		if(GameObject.Find("bomb(Clone)") == null)
 			DetectTouch();
@@ -215,16 +215,16 @@ public class Shooter : MonoBehaviour {
 		if(force>5.0f)
 			force=5.0f;
 		
-		Vector3 temp=Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		temp.z= transform.position.z;
-		Vector2 _direction;
-		if(temp.y>=-3.1f && temp.x>=-7.1f)
- 			_direction = end - start;
+		Vector3 aimPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		aimPos.z= transform.position.z;
+		Vector2 direction;
+		if(aimPos.y>=-3.1f && aimPos.x>=-7.1f)
+ 			direction = end - start;
 		else
-			_direction = end - start + new Vector2(3,7);
+			direction = end - start + new Vector2(3,7);
 		
 		bombPos=bombPosObj.position;
 		bomb=Instantiate(bombPrefeb,bombPos,Quaternion.identity) as GameObject;
-        bomb.GetComponent<Rigidbody2D>().AddForce(_direction.normalized * force * 25f, ForceMode2D.Force);
+        bomb.GetComponent<Rigidbody2D>().AddForce(direction.normalized * force * 25f, ForceMode2D.Force);
 	}
 }
