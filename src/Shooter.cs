@@ -173,8 +173,6 @@ public class Shooter : MonoBehaviour {
 		if(scaleMultiplier>1f)
 			scaleMultiplier=1;
 		pbSprite.ClipRect=new Rect(0f, 0f,1f, scaleMultiplier);
-		RaycastHit GUITouchhit;
-		Ray ray = Camera.main.ScreenPointToRay(touchPosition);
 			if(Input.GetMouseButtonUp(0))
 			{
 				// The release point in world space: the touch's, or the mouse's without a touch.

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 		// One world unit a screen unit, from the camera's position.
 		public Vector3 ScreenToWorldPoint(Vector3 point) => transform.position + point;
-		public Ray ScreenPointToRay(Vector3 point) => new Ray(ScreenToWorldPoint(point), new Vector3(0, 0, 1));
 	}
 
 	// Set by the host; a button-up lasts one frame.

@@ -31,7 +31,6 @@ namespace UnityEngine {
 	}
 
 	public record struct Rect(float x, float y, float width, float height);
-	public record struct Ray(Vector3 origin, Vector3 direction);
 	public struct RaycastHit { }
 	public struct Touch { public Vector2 position; }
 }
