@@ -57,11 +57,11 @@ public class Shooter : MonoBehaviour {
 		totalEnemies=enemies.transform.childCount;
 		totalCivilians=civilians.transform.childCount;
 		// Captured once on enable; the launch force is measured from this point.
-		startPosition = new Vector3(pbSprite.transform.position.x, pbSprite.transform.position.y, pbSprite.transform.position.z);
+		startPosition = pbSprite.transform.position;
 		
 		bomb=null;
 		GUITouch = GameObject.FindWithTag("GUITouch");
-		transform.GetChild(0).transform.gameObject.SetActive(true);
+		transform.GetChild(0).gameObject.SetActive(true);
 		
 	}
 
@@ -82,7 +82,7 @@ public class Shooter : MonoBehaviour {
 			return;
 		}
 		checkForLevelComplete();
-		transform.GetChild(0).transform.gameObject.SetActive(true);
+		transform.GetChild(0).gameObject.SetActive(true);
 		Vector3 aimPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		aimPos.z= transform.position.z;
 		// Aiming only follows the pointer inside this screen region; outside it the shooter keeps
@@ -222,7 +222,7 @@ public class Shooter : MonoBehaviour {
 			direction = end - start + new Vector2(3,7);
 		
 		bombPos=bombPosObj.position;
-		bomb=Instantiate(bombPrefeb,bombPos,Quaternion.identity) as GameObject;
+		bomb=Instantiate(bombPrefeb,bombPos,Quaternion.identity);
         bomb.GetComponent<Rigidbody2D>().AddForce(direction.normalized * force * 25f, ForceMode2D.Force);
 	}
 }
